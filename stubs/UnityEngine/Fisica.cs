@@ -75,6 +75,7 @@ namespace UnityEngine
         {
             var ahora = new HashSet<(BoxCollider2D, BoxCollider2D)>();
             List<BoxCollider2D> cajas = Cajas();
+            var fijas = cajas.Where(c => !c.isTrigger && c.GetComponent<Rigidbody2D>() == null).ToList();
             foreach (BoxCollider2D caja in cajas) {
                 Rigidbody2D rb = caja.GetComponent<Rigidbody2D>();
                 if (rb == null)
@@ -82,7 +83,7 @@ namespace UnityEngine
                 Transform t = caja.transform;
                 rb.velocity += gravity * dt;
                 t.position += (Vector3)(rb.velocity * dt);
-                foreach (BoxCollider2D fija in cajas.Where(c => !c.isTrigger && c.GetComponent<Rigidbody2D>() == null)) {
+                foreach (BoxCollider2D fija in fijas) {
                     Vector2 d = t.position - fija.transform.position;
                     Vector2 solape = (caja.size + fija.size) * 0.5f - new Vector2(Math.Abs(d.x), Math.Abs(d.y));
                     if (solape.x < 0 || solape.y < 0)
