@@ -96,7 +96,8 @@ public static class Partida
     public static bool Jugar(string linea)
     {
         string[] p = linea.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        int fotogramas = 1;
+        // La rana atiende una pulsación en el paso de física del fotograma siguiente
+        int fotogramas = 2;
         try {
             switch (p[0]) {
                 case "a": case "d": fotogramas = int.Parse(p[1]); Input.teclas.Add(p[0]); break;

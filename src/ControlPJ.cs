@@ -24,6 +24,10 @@ public class ControlPJ : MonoBehaviour
     public bool enElAire;
     private int numDashes;
     private int trozos;
+    // Pulsaciones guardadas en Update hasta el siguiente paso de física
+    private bool pulsadoSalto;
+    private bool pulsadoComer;
+    private bool pulsadoConstruir;
     // ----
 
     // AUDIOS
@@ -53,6 +57,16 @@ public class ControlPJ : MonoBehaviour
         numDashes = 0;
         trozos = 0;
         aceleracion = aceleracionTerrestre;
+    }
+
+    // En pausa no hay pasos de física y no se guarda nada
+    void Update()
+    {
+        if (Time.timeScale > 0) {
+            pulsadoSalto |= Input.GetKeyDown(KeyCode.Space);
+            pulsadoComer |= Input.GetMouseButtonDown(0);
+            pulsadoConstruir |= Input.GetMouseButtonDown(1);
+        }
     }
 
     void FixedUpdate()
@@ -124,7 +138,8 @@ public class ControlPJ : MonoBehaviour
 
 
         // Si se pulsa el botón de salto en una plataforma se realiza el salto
-        if (Input.GetKeyDown(KeyCode.Space) && !saltando) {
+        if (pulsadoSalto && !saltando) {
+            saltando = true;
             audioSourceSalto.GetComponent<AudioSource>().Play();
             animator.ResetTrigger("Idle");
             animator.ResetTrigger("Andar");
@@ -135,7 +150,7 @@ public class ControlPJ : MonoBehaviour
         }
         
         // Si se está saltando y tienes al menos un dash para propulsarte con movimientos libres
-        if (Input.GetKeyDown(KeyCode.Space) && saltando && dashDisponible && numDashes > 0) {
+        else if (pulsadoSalto && saltando && dashDisponible && numDashes > 0) {
             audioSourceDash.GetComponent<AudioSource>().Play();
             rb.velocity = new Vector2(0, 0);
 
@@ -160,7 +175,7 @@ public class ControlPJ : MonoBehaviour
         }
 
         // Si se pulsa el botón para comer y se está sobre un trozo, se consume y se gana un dash más
-        if (Input.GetMouseButtonDown(0))
+        if (pulsadoComer)
         {
             audioSourceComer.GetComponent<AudioSource>().Play();
             Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
@@ -202,7 +217,7 @@ public class ControlPJ : MonoBehaviour
         }
 
         // Si se pulsa click derecho y se tiene al menos 3 trozos
-        if (Input.GetMouseButtonDown(1) && trozos >= 3) {
+        if (pulsadoConstruir && trozos >= 3) {
             // Se crea una plataforma en la casilla desde donde se pulsa el click
             Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             Vector3 position = new Vector3(mousePos.x, mousePos.y, 0);
@@ -212,6 +227,7 @@ public class ControlPJ : MonoBehaviour
 
             trozos -= 3;
         }
+        pulsadoSalto = pulsadoComer = pulsadoConstruir = false;
 
         // Cambios que solo ocurren cuando cae
         if (rb.velocity.y < 0) {

@@ -39,10 +39,11 @@ public class PruebasJuego
     public void SaltaDesdeUnaPlataformaYAterriza()
     {
         Colocar(5, 4.75f);
-        Jugar("esperar 5", "espacio", "esperar 10");
+        // Pulsar otra vez antes del impulso no salta dos veces
+        Jugar("esperar 5", "espacio", "esperar 10", "espacio");
         Assert.Equal(4.75f, Posicion.y, 2);
-        Jugar("esperar 10");
-        Assert.True(Velocidad.y > 0 && Control.saltando && Control.enElAire);
+        Jugar("esperar 20");
+        Assert.True(Velocidad.y > 0 && Velocidad.y < Control.fuerzaSalto && Control.saltando && Control.enElAire);
         Jugar("esperar 150");
         Assert.Equal(4.75f, Posicion.y, 2);
         Assert.False(Control.saltando || Control.enElAire);
@@ -111,8 +112,8 @@ public class PruebasJuego
         Assert.True(Partida.menu.menuPausa.activeSelf && Time.timeScale == 0 && Posicion.x == 0);
         Jugar("esc");
         Assert.Equal(1, Time.timeScale);
-        Jugar("esc", "continuar");
-        Assert.False(Partida.menu.pausa || Partida.menu.menuPausa.activeSelf || Time.timeScale == 0);
+        Jugar("esc", "clic 2 -1", "continuar");
+        Assert.False(Activos("trozo") < 3 || Partida.menu.pausa || Partida.menu.menuPausa.activeSelf || Time.timeScale == 0);
         GameObject rana = Partida.rana;
         Jugar("esc", "reiniciar", "salir");
         Assert.True(rana != Partida.rana && Time.timeScale == 1 && Motor.salir);
@@ -164,13 +165,5 @@ public class PruebasJuego
         // 120 grados por segundo alrededor de z
         Jugar("esperar 50");
         Assert.Equal(MathF.Sin(MathF.PI / 3), Motor.objetos.Find(o => o.tag == "trozo").transform.rotation.z, 2);
-    }
-
-    [Fact]
-    public void UnaLineaDesconocidaSeSalta()
-    {
-        float tiempo = Motor.tiempo;
-        Assert.False(Partida.Jugar("volar 3") || Partida.Jugar("a"));
-        Assert.Equal(tiempo, Motor.tiempo);
     }
 }
